@@ -10,7 +10,7 @@ public class CarChanger : MonoBehaviour
 	
 	// The main camera
 	public GameObject  cam;
-	public MouseOrbit cameraScript;
+	public cameraController cameraScript;
 	
 	// The behaviour scripts attached to the car and bus
 	public CarControl carScript;
@@ -22,7 +22,7 @@ public class CarChanger : MonoBehaviour
 	public virtual void  Start (){
 		cam = GameObject.FindGameObjectWithTag("MainCamera");
 		
-		cameraScript = (MouseOrbit) cam.GetComponent(typeof(MouseOrbit));
+		cameraScript = (cameraController) cam.GetComponent(typeof(cameraController));
 		
 		cameraScript.distance = 7;
 		

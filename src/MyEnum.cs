@@ -1,0 +1,8 @@
+// The control modes that Vcontroller takes from GameManager.ControlleMode.
+public enum MyEnum
+{
+	Wheel,
+	Touch,
+	Gyro,
+	joystick
+}
