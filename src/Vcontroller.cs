@@ -171,11 +171,13 @@ public class Vcontroller : MonoBehaviour
 			  {
 			     
 			     ClignotantGauche.gameObject.SetActive(true);
+			     ClignotantDroite.gameObject.SetActive(false);
 		      }
 		      if(vx < 0)
 			  {
 			     
 			     ClignotantDroite.gameObject.SetActive(true);
+			     ClignotantGauche.gameObject.SetActive(false);
 		      }
 		      
 		      

@@ -12,6 +12,7 @@ public class Vitesse : MonoBehaviour
 	public int gear = 1;
 	public bool palancaReversa = false;
 	public GameObject car;
+	private int changes = 0;
 	
 	
 	/// <summary>
@@ -30,9 +31,11 @@ public class Vitesse : MonoBehaviour
 	 /// </summary>
 	 public virtual IEnumerator ChangeRapport ()
 	{
+	  changes++;
 	  car.SendMessage("EmergencyBrake");
 	  yield return new WaitForSeconds(1);
-	  car.SendMessage("UnBrake");
+	  if(--changes == 0)
+	     car.SendMessage("UnBrake");
 	}
 
 	
