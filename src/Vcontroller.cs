@@ -7,7 +7,7 @@ public class Vcontroller : MonoBehaviour
 	 public float vy;
 	 public int brake = 0;
 	 public int gear = 0;
-	 public MyEnum Mode;
+	 public ControlMode Mode;
 
 
 	 private GameObject TouchPrefab;
@@ -43,7 +43,7 @@ public class Vcontroller : MonoBehaviour
 
 	      if(GameManager.ControlleMode == "wheel")
 		   {
-			   Mode = MyEnum.Wheel;
+			   Mode = ControlMode.Wheel;
 			   Volant = (RotableGui)GameObject.Find("Steering").GetComponent(typeof(RotableGui));
 			   WheelPrefab = GameObject.Find("WheelPrefab");
 
@@ -56,7 +56,7 @@ public class Vcontroller : MonoBehaviour
 		   
 		   if(GameManager.ControlleMode == "touch")
 		   {
-			   Mode = MyEnum.Touch;
+			   Mode = ControlMode.Touch;
 			   TouchPrefab = GameObject.Find("TouchPrefab");
 			   BtLeft = (BtDirection)GameObject.Find("LeftBT").GetComponent(typeof(BtDirection));
 			   BtRight = (BtDirection)GameObject.Find("RightBT").GetComponent(typeof(BtDirection));
@@ -69,7 +69,7 @@ public class Vcontroller : MonoBehaviour
 		   
 		   if(GameManager.ControlleMode == "gyro")
 		   {
-			   Mode = MyEnum.Gyro;
+			   Mode = ControlMode.Gyro;
 		   
 
 			   GameObject.Find("WheelPrefab").SetActive(false);
@@ -79,7 +79,7 @@ public class Vcontroller : MonoBehaviour
 		   
 		   if(GameManager.ControlleMode == "joystick")
 		   {
-			   Mode = MyEnum.joystick;
+			   Mode = ControlMode.joystick;
 			   GameObject.Find("WheelPrefab").SetActive(false);
 			   GameObject.Find("TouchPrefab").SetActive(false);
 				
@@ -113,10 +113,10 @@ public class Vcontroller : MonoBehaviour
 	public virtual void Update ()
 	{
 	  // A wheel angle of 80 gives vx 0.5.
-	  if(Mode == MyEnum.Wheel)
+	  if(Mode == ControlMode.Wheel)
 		   vx = Volant.angle / 160;
 
-		if(Mode == MyEnum.Touch)
+		if(Mode == ControlMode.Touch)
 		{
 		  tx = 0;
 		  if(BtLeft.valeur > 0)
@@ -130,11 +130,11 @@ public class Vcontroller : MonoBehaviour
 		  vx = Mathf.Lerp(vx,tx,2.5f*Time.deltaTime);
 		}
 
-		if(Mode == MyEnum.Gyro)
+		if(Mode == ControlMode.Gyro)
 		   vx = -Input.acceleration.x *2;
 
 
-	    if(Mode == MyEnum.joystick)
+	    if(Mode == ControlMode.joystick)
 		{
 		  brake = 0;
 		  vx = -Input.GetAxis("Horizontal");

@@ -1,5 +1,5 @@
 // The control modes that Vcontroller takes from GameManager.ControlleMode.
-public enum MyEnum
+public enum ControlMode
 {
 	Wheel,
 	Touch,
