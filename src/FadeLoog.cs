@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -14,14 +13,12 @@ public class FadeLoog : MonoBehaviour
     public virtual IEnumerator Start()
     {
         LogoRenderer = this.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
-        int startAlpha;
-        startAlpha = 0;
         // Keep the tint and zero only alpha so the logo starts invisible.
         LogoRenderer.material.color = new Color(
                 LogoRenderer.material.color.r,
                 LogoRenderer.material.color.g,
                 LogoRenderer.material.color.b,
-                startAlpha);
+                0);
         // The fade begins after the same delay the jingle waits for, so both start together. Each
         // tick adds 0.01 alpha, so about 100 ticks reach full opacity.
         InvokeRepeating("fadeLogo", delay, .01f);
@@ -33,8 +30,7 @@ public class FadeLoog : MonoBehaviour
     {
         if (LogoRenderer.material.color.a < 1)
         {
-            float newAlpha;
-            newAlpha = LogoRenderer.material.color.a + .01f;
+            float newAlpha = LogoRenderer.material.color.a + .01f;
             LogoRenderer.material.color = new Color(LogoRenderer.material.color.r, LogoRenderer.material.color.g, LogoRenderer.material.color.b, newAlpha);
         }
         else
